@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class AbstractButtonHandler : MonoBehaviour
+{
+
+	private InputEvents input = null;
+	private AbstractInputController control = null;
+	private InputReferences inputRef = null;
+	
+
+	void Start()
+	{
+
+	}
+	/// <summary>
+	/// Overwrites the shared reference's button name, then hands it to the controller.
+	/// </summary>
+	public void SetDown(string name)
+	{
+		inputRef.inputButtonName = name;
+		control.ReadInput (inputRef);
+	}
+}
