@@ -12,7 +12,8 @@ public class AbstractButtonHandler : MonoBehaviour
 
 	void Start()
 	{
-
+		control = FindObjectOfType<AbstractInputController>();
+		inputRef = new InputReferences();
 	}
 	/// <summary>
 	/// Overwrites the shared reference's button name, then hands it to the controller.

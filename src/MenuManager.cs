@@ -425,6 +425,7 @@ public class MenuManager : MonoBehaviour
             Text_BuyHPCost2.text = UpgradeCosts[hp].ToString();
         }
         GlobalStack.currentHPlvl = hp;
+        GlobalStack.beltlevel = PlayerPrefs.GetInt("beltlevel" + SelectedNinja);
         int damagelevel = PlayerPrefs.GetInt("stats_ninja_damagemultiplier_" + SelectedNinja);
         Bar_Boom.fillAmount = damagelevel * 0.125f;
         Bar_Boom_Gray.fillAmount = maxdamage[SelectedNinja] * 0.125f;
@@ -454,6 +455,17 @@ public class MenuManager : MonoBehaviour
         GlobalStack.currentDamagelvl = damagelevel;
         // Runs again after the loop above so the selected model is visible in any case.
         Model_Ninja[SelectedNinja].SetActive(true);
+        myCustomKimono = new int[materialsM.Length];
+        myCustomBondage = new int[materialsM.Length];
+        myCustomGloves = new int[materialsM.Length];
+        myCustomPants = new int[materialsM.Length];
+        for (int i = 0; i < materialsM.Length; i++)
+        {
+            myCustomKimono[i] = PlayerPrefs.GetInt("kimono" + i + SelectedNinja);
+            myCustomBondage[i] = PlayerPrefs.GetInt("bondage" + i + SelectedNinja);
+            myCustomGloves[i] = PlayerPrefs.GetInt("gloves" + i + SelectedNinja);
+            myCustomPants[i] = PlayerPrefs.GetInt("pants" + i + SelectedNinja);
+        }
     }
     public void _ChangeNinja(int index)
     {
@@ -526,8 +538,8 @@ public class MenuManager : MonoBehaviour
         // materialsM's length even when materialsW is applied.
         if (selectedKimono >= materialsM.Length)  selectedKimono -= materialsM.Length; 
         if (selectedKimono < 0)  selectedKimono = materialsM.Length - 1;
-        // myCustomKimono and the other myCustom arrays are never assigned in this class. They must
-        // be filled before any Change method runs.
+        // myCustomKimono and the other myCustom arrays hold the selected ninja's purchases, filled
+        // by SetNinjaSelectionInterface.
         if (myCustomKimono[selectedKimono] == 1)
         {
             btnBuyCustoms[1].SetActive(false);
@@ -711,11 +723,10 @@ public class MenuManager : MonoBehaviour
         // ad.
         if (beltlvl < maxbeltlvl)
         {
-            // The belt price is indexed by ninja, not by belt level. BeltCosts has 8 entries, so
-            // SelectedNinja must stay below 8.
-            if (money >= BeltCosts[SelectedNinja])
+            // The price is that of the next belt.
+            if (money >= BeltCosts[beltlvl])
             {
-                money -= BeltCosts[SelectedNinja];
+                money -= BeltCosts[beltlvl];
                 PlayerPrefs.SetInt("money", money);
                 PlayerPrefs.SetInt("beltlevel" + SelectedNinja, beltlvl + 1);
                 beltlvl += 1;
@@ -813,8 +824,7 @@ public class MenuManager : MonoBehaviour
         // here, since UpgradeCosts has only 10 entries.
         if (money >= UpgradeCosts[currentUpgrade])
         {
-            // If HP is requested but already capped, control falls to the damage branch. That
-            // branch then compares the HP level against maxdamage and may raise damage instead.
+            // A capped stat changes nothing.
             if (HP && currentUpgrade < maxstamina[SelectedNinja])
             {
                 money -= UpgradeCosts[currentUpgrade];
@@ -826,7 +836,7 @@ public class MenuManager : MonoBehaviour
                     GBNHZshow.Instance.ShowNow();
                 }
             }
-            else if (currentUpgrade < maxdamage[SelectedNinja])
+            else if (!HP && currentUpgrade < maxdamage[SelectedNinja])
             {
                 if (Mathf.Abs(GBNHZshow.Instance.t - deltaT) > 60)
                 {
