@@ -10,8 +10,6 @@ using ControlFreak2;
 
 public static class Scenes
 {
-    public const int Rig = 7;
-
     // A fresh start of the game: the scenes registered under their build indexes, the menu loaded.
     public static void Boot()
     {
@@ -20,7 +18,7 @@ public static class Scenes
         Screen.height = 1080;
         Engine.AddScene(0, "menu", Menu);
         for (int i = 1; i <= 6; i++) Engine.AddScene(i, "location" + i, Fight);
-        Engine.AddScene(Rig, "rig", RigScene);
+        Engine.AddScene(7, "rig", RigScene);
         Engine.Load(0);
     }
 
@@ -101,7 +99,7 @@ public static class Scenes
         PlayerMesh mesh = Fill(Add<PlayerMesh>(name), 9);
         mesh.gameObject.AddComponent<ControlsScript>().currentLifePoints = 100;
         mesh.gender = gender;
-        mesh.transform.position = new Vector3(x, 0, 0);
+        mesh.transform.position = new Vector3(x, 0, 1);
         return mesh;
     }
 
