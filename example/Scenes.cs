@@ -33,7 +33,6 @@ public static class Scenes
         menu.maxbeltlvl = 8;
         menu.maxdamage = new[] { 2, 5, 5, 6, 6, 7, 7, 8, 8 };
         menu.maxstamina = new[] { 2, 3, 6, 5, 7, 6, 8, 7, 8 };
-        menu.maxListselectinmag = 1;
         for (int i = 0; i < 9; i++)
             foreach (Renderer part in new[] { menu.personsMeshKimono[i], menu.personsMeshBondage[i], menu.personsMeshGloves[i], menu.personsMeshPants[i] })
                 part.transform.parent = menu.Model_Ninja[i].transform;
@@ -61,8 +60,12 @@ public static class Scenes
         foreach (GameObject ad in ads.ads.Where(a => a != null)) ad.SetActive(false);
         Add<ButtonYouTube>("ButtonYouTube");
         Resizer resizer = Add<Resizer>("Resizer");
-        resizer.btn = new[] { -300, 0, 300 }.Select(x => new GameObject("Stretched" + x)).ToArray();
-        foreach (GameObject stretched in resizer.btn) stretched.transform.position = new Vector3(float.Parse(stretched.name.Substring(9)), 100, 0);
+        resizer.btn = new GameObject[3];
+        for (int x = -300, i = 0; i < 3; x += 300, i++)
+        {
+            resizer.btn[i] = new GameObject("Stretched" + x);
+            resizer.btn[i].transform.position = new Vector3(x, 100, 0);
+        }
         RewardButton("RewardButton", 0);
     }
 
