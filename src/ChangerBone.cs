@@ -48,6 +48,19 @@ public class ChangerBone : MonoBehaviour {
         return copy as T;
     }
 
+    /// <summary>
+    /// A new hitbox with the original's public fields, so the copy's can be repointed alone.
+    /// </summary>
+    HitBox CopyHitBox(HitBox original)
+    {
+        HitBox copy = new HitBox();
+        foreach (System.Reflection.FieldInfo field in typeof(HitBox).GetFields())
+        {
+            field.SetValue(copy, field.GetValue(original));
+        }
+        return copy;
+    }
+
     public void copy()
     {
         HitBoxesScript TmpComp = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
@@ -55,9 +68,11 @@ public class ChangerBone : MonoBehaviour {
         copynow = false;
         hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
+        hitboxesOnCopy.hitBoxes = new HitBox[hitboxesOnOriginal.hitBoxes.Length];
 
         for (int i = 0; i < hitboxesOnOriginal.hitBoxes.Length; i++)
         {
+            hitboxesOnCopy.hitBoxes[i] = CopyHitBox(hitboxesOnOriginal.hitBoxes[i]);
             temp = hitboxesOnOriginal.hitBoxes[i].position.ToString();
             // A Unity object's ToString is "name (Type)", so cutting at the last space leaves the
             // bone name used for the lookup below.
@@ -90,9 +105,11 @@ public class ChangerBone : MonoBehaviour {
             
             hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
             hitboxesOnCopy = Copy.GetComponent<HitBoxesScript>();
+            hitboxesOnCopy.hitBoxes = new HitBox[hitboxesOnOriginal.hitBoxes.Length];
 
             for (int x = 0; x < hitboxesOnOriginal.hitBoxes.Length; x++)
             {
+                hitboxesOnCopy.hitBoxes[x] = CopyHitBox(hitboxesOnOriginal.hitBoxes[x]);
                 temp = hitboxesOnOriginal.hitBoxes[x].position.ToString();
                 temp = temp.Substring(0, temp.LastIndexOf(' '));
                 tempTransform = GameObject.Find(temp).GetComponent<Transform>();

@@ -54,15 +54,30 @@ public class CreateNewCharacter : MonoBehaviour {
         return copy as T;
     }
 
+    /// <summary>
+    /// A new hitbox with the original's public fields, so the copy's can be repointed alone.
+    /// </summary>
+    HitBox CopyHitBox(HitBox original)
+    {
+        HitBox copy = new HitBox();
+        foreach (System.Reflection.FieldInfo field in typeof(HitBox).GetFields())
+        {
+            field.SetValue(copy, field.GetValue(original));
+        }
+        return copy;
+    }
+
     public void CopyHitBoxes()
     {
         HitBoxesScript TmpComp = CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
 
         hitboxesOnOriginal = originalHitBox.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = copyHitBox.GetComponent<HitBoxesScript>();
+        hitboxesOnCopy.hitBoxes = new HitBox[hitboxesOnOriginal.hitBoxes.Length];
 
         for (int i = 0; i < hitboxesOnOriginal.hitBoxes.Length; i++)
         {
+            hitboxesOnCopy.hitBoxes[i] = CopyHitBox(hitboxesOnOriginal.hitBoxes[i]);
             temp = hitboxesOnOriginal.hitBoxes[i].position.ToString();
             // Transform.ToString gives "name (UnityEngine.Transform)"; dropping the part after the
             // last space leaves the bone name.

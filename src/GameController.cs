@@ -51,13 +51,13 @@ public class GameController : MonoBehaviour {
 	public void Update(){
 		if (startchangeslider) {
 			
-			// Moves the slider one unit per second of frame time toward the new win rate and stops
-			// once within 0.001.
+			// Moves the slider one unit per second of frame time toward the new win rate, without
+			// passing it, and stops once within 0.001.
 			if (Mathf.Abs(clanwarSlider.value - newvalueWar) >= 0.001f){
 				if (clanwarSlider.value - newvalueWar > 0){
-					clanwarSlider.value -= Time.deltaTime;
+					clanwarSlider.value -= Mathf.Min(Time.deltaTime, clanwarSlider.value - newvalueWar);
 				} else {
-					clanwarSlider.value += Time.deltaTime;
+					clanwarSlider.value += Mathf.Min(Time.deltaTime, newvalueWar - clanwarSlider.value);
 				}
 			} else {
 				startchangeslider = false;

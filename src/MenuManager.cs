@@ -469,8 +469,10 @@ public class MenuManager : MonoBehaviour
     }
     public void _ChangeNinja(int index)
     {
-        // Can step outside the range of Model_Ninja. No bounds check is done here.
+        // Wraps around at either end of Model_Ninja.
         SelectedNinja += index;
+        if (SelectedNinja >= Model_Ninja.Length)  SelectedNinja -= Model_Ninja.Length;
+        if (SelectedNinja < 0)  SelectedNinja += Model_Ninja.Length;
         if (!PlayerPrefs.HasKey("CharName" + SelectedNinja))
         {
             CharacterName1.text = RandomName(false, SelectedNinja);

@@ -42,6 +42,7 @@ public class AnywhereTests : GameTest
         HitBox[] copied = GameObject.Find("CopyRig1").GetComponent<HitBoxesScript>().hitBoxes;
         Assert.Equal(new[] { "Hips", "Spine", "Head" }, copied.Select(h => h.position.name));
         Assert.All(copied, h => Assert.Equal("CopyRig1", h.position.parent.name));
+        Assert.All(Find("OriginalRig").GetComponent<HitBoxesScript>().hitBoxes, h => Assert.Equal("OriginalRig", h.position.parent.name));
         Assert.Contains("rabotaet", Run("call CreateNewCharacter ReplaceMoves"));
     }
 
@@ -55,6 +56,8 @@ public class AnywhereTests : GameTest
         Run("set ChangerBone copyListnow true");
         Assert.False(changer.copyListnow || Active("CopyRig1"));
         Assert.Equal("CopyRig2", Find("CopyRig2").GetComponent<HitBoxesScript>().hitBoxes[2].position.parent.name);
+        Assert.Equal("CopyRig1", Find("CopyRig1").GetComponent<HitBoxesScript>().hitBoxes[2].position.parent.name);
+        Assert.Equal("OriginalRig", Find("OriginalRig").GetComponent<HitBoxesScript>().hitBoxes[2].position.parent.name);
         Run("set ChangerBone domeperfect true");
         Assert.False(changer.domeperfect);
         Assert.Equal(new[] { "Punch", "Kick", null }, changer.moveInfo.Select(m => m?.name));

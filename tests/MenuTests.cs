@@ -35,6 +35,10 @@ public class MenuTests : GameTest
         Run("call MenuManager _ChangeNinjaListindex -1", "call MenuManager _ChangeNinjaByNum 1");
         Assert.True(Active("BTN_SelectNinja"));
         Assert.True(Active("BTN_BuyHP"));
+        Run("call MenuManager _ChangeNinja -2");
+        Assert.Equal("Jiro", Text("CharacterName"));
+        Run("call MenuManager _ChangeNinja 1");
+        Assert.True(Active("Model_Ninja0"));
     }
 
     [Fact]
