@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Controller_Screen : MonoBehaviour {
-	private bool i;
+	private bool paused;
 	// Use this for initialization
 	void Start () {
 		
@@ -9,9 +9,9 @@ public class Controller_Screen : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Z toggles between paused and normal time; i starts false, so the first press pauses.
+		// Z toggles between paused and normal time; paused starts false, so the first press pauses.
 		if(Input.GetKeyDown(KeyCode.Z)){
-			if(i)
+			if(paused)
 			{
 				Time.timeScale =1;
 			}
@@ -19,7 +19,7 @@ public class Controller_Screen : MonoBehaviour {
 			{
 				Time.timeScale = 0;
 			}
-			i = !i;
+			paused = !paused;
 		}
 	}
 }

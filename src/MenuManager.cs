@@ -125,7 +125,7 @@ public class MenuManager : MonoBehaviour
     public Text CharacterName1;
     public Text EnemyName;
     public Text EnemyFamily;
-    float deltaT;
+    float lastAdTime;
     public static MenuManager Instance
     {
         get
@@ -244,7 +244,7 @@ public class MenuManager : MonoBehaviour
         }
         if (!PlayerPrefs.HasKey("CharName" + SelectedNinja))
         {
-            CharacterName1.text = RandomName(false, SelectedNinja);
+            CharacterName1.text = NinjaName(false, SelectedNinja);
             CharacterName.text = CharacterName1.text;
         }
         else
@@ -355,10 +355,9 @@ public class MenuManager : MonoBehaviour
         UpdateStoryinfo();
     }
     /// <summary>
-    /// Despite the name, nothing here is random. It returns the fixed entry in names for the id,
-    /// and the enemy flag is ignored.
+    /// Returns the fixed entry in names for the id; the enemy flag is ignored.
     /// </summary>
-    private string RandomName(bool enemy, int id)
+    private string NinjaName(bool enemy, int id)
     {
         string result = string.Empty;
         
@@ -475,7 +474,7 @@ public class MenuManager : MonoBehaviour
         if (SelectedNinja < 0)  SelectedNinja += Model_Ninja.Length;
         if (!PlayerPrefs.HasKey("CharName" + SelectedNinja))
         {
-            CharacterName1.text = RandomName(false, SelectedNinja);
+            CharacterName1.text = NinjaName(false, SelectedNinja);
             CharacterName.text = CharacterName1.text;
         }
         else
@@ -496,7 +495,7 @@ public class MenuManager : MonoBehaviour
         SelectedNinja =index+Listselectinmag*6;
         if (!PlayerPrefs.HasKey("CharName" + SelectedNinja))
         {
-            CharacterName1.text = RandomName(false, SelectedNinja);
+            CharacterName1.text = NinjaName(false, SelectedNinja);
             CharacterName.text = CharacterName1.text;
         }
         else
@@ -706,10 +705,10 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("openninja" + SelectedNinja, 1);
             FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Player buyed ninja " + SelectedNinja);
             // An ad is shown at most once per 60 units of the GBNHZshow timer after a purchase.
-            // deltaT records when the last ad was shown.
-            if (Mathf.Abs(GBNHZshow.Instance.t - deltaT) > 60)
+            // lastAdTime records when the last ad was shown.
+            if (Mathf.Abs(GBNHZshow.Instance.t - lastAdTime) > 60)
             {
-                deltaT = GBNHZshow.Instance.t;
+                lastAdTime = GBNHZshow.Instance.t;
                 GBNHZshow.Instance.ShowNow();
             }
         }
@@ -832,17 +831,17 @@ public class MenuManager : MonoBehaviour
                 money -= UpgradeCosts[currentUpgrade];
                 PlayerPrefs.SetInt("stats_ninja_hp_" + SelectedNinja, currentUpgrade + 1);
                 FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Player upgraded HP on ninja " + SelectedNinja + " to level " + (currentUpgrade + 1));
-                if (Mathf.Abs(GBNHZshow.Instance.t - deltaT) > 60)
+                if (Mathf.Abs(GBNHZshow.Instance.t - lastAdTime) > 60)
                 {
-                    deltaT = GBNHZshow.Instance.t;
+                    lastAdTime = GBNHZshow.Instance.t;
                     GBNHZshow.Instance.ShowNow();
                 }
             }
             else if (!HP && currentUpgrade < maxdamage[SelectedNinja])
             {
-                if (Mathf.Abs(GBNHZshow.Instance.t - deltaT) > 60)
+                if (Mathf.Abs(GBNHZshow.Instance.t - lastAdTime) > 60)
                 {
-                    deltaT = GBNHZshow.Instance.t;
+                    lastAdTime = GBNHZshow.Instance.t;
                     GBNHZshow.Instance.ShowNow();
                 }
                 money -= UpgradeCosts[currentUpgrade];
@@ -914,13 +913,13 @@ public class MenuManager : MonoBehaviour
     {
         if (!PlayerPrefs.HasKey("CharName" + SelectedNinja))
         {
-            CharacterName.text = RandomName(false, SelectedNinja);
+            CharacterName.text = NinjaName(false, SelectedNinja);
         }
         else
         {
             CharacterName.text = PlayerPrefs.GetString("CharName" + SelectedNinja);
         }
-        // Stores the shown name so later reads use HasKey and skip RandomName.
+        // Stores the shown name so later reads use HasKey and skip NinjaName.
         PlayerPrefs.SetString("CharName" + SelectedNinja, CharacterName.text); ;
         Text_EnemyLevel.text = "Fight: " + (GlobalStack.fights + 1);
 
@@ -942,7 +941,7 @@ public class MenuManager : MonoBehaviour
         }
         GlobalStack.selectenemy = EnemyModel;
         enemyninja_model = EnemyModel;
-        EnemyName.text = RandomName(true, EnemyModel);
+        EnemyName.text = NinjaName(true, EnemyModel);
         if (genderEnemy[EnemyModel])
         {
             int skinid = Random.Range(0, materialsM.Length);
@@ -972,7 +971,7 @@ public class MenuManager : MonoBehaviour
         int EnemyModel = id;
         GlobalStack.selectenemy = EnemyModel;
         enemyninja_model = EnemyModel;
-        EnemyName.text = RandomName(true, EnemyModel);
+        EnemyName.text = NinjaName(true, EnemyModel);
         if (genderEnemy[EnemyModel])
         {
             int skinid = Random.Range(0, materialsM.Length);
@@ -1085,9 +1084,9 @@ public class MenuManager : MonoBehaviour
             money -= LocationCosts[SelectedLocation];
             PlayerPrefs.SetInt("money", money);
             PlayerPrefs.SetInt("openlocation" + SelectedLocation, 1);
-            if (Mathf.Abs(GBNHZshow.Instance.t - deltaT) > 60)
+            if (Mathf.Abs(GBNHZshow.Instance.t - lastAdTime) > 60)
             {
-                deltaT = GBNHZshow.Instance.t;
+                lastAdTime = GBNHZshow.Instance.t;
                 GBNHZshow.Instance.ShowNow();
             }
         }
