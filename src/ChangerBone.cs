@@ -63,7 +63,7 @@ public class ChangerBone : MonoBehaviour {
 
     public void copy()
     {
-        HitBoxesScript TmpComp = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
+        CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
 
         copynow = false;
         hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();
@@ -100,7 +100,7 @@ public class ChangerBone : MonoBehaviour {
 
             Copy = CopyList[i];
 
-            HitBoxesScript TmpComp = CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
+            CopyComponent<HitBoxesScript>(original.GetComponent<HitBoxesScript>(), Copy);
 
             
             hitboxesOnOriginal = original.GetComponent<HitBoxesScript>();

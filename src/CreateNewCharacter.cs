@@ -69,7 +69,7 @@ public class CreateNewCharacter : MonoBehaviour {
 
     public void CopyHitBoxes()
     {
-        HitBoxesScript TmpComp = CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
+        CopyComponent<HitBoxesScript>(originalHitBox.GetComponent<HitBoxesScript>(), copyHitBox);
 
         hitboxesOnOriginal = originalHitBox.GetComponent<HitBoxesScript>();
         hitboxesOnCopy = copyHitBox.GetComponent<HitBoxesScript>();

@@ -129,7 +129,7 @@ public class GameController : MonoBehaviour {
 
 			// The win rate is the saved win count over fights this session; the slider moves to it
 			// two seconds later via goTimer.
-			newvalueWar = ((float)PlayerPrefs.GetInt("WinCount", 0) / (float)GlobalStack.fights); 
+			newvalueWar = ((float)PlayerPrefs.GetInt("WinCount", 0) / GlobalStack.fights); 
 			StartCoroutine(goTimer());
 			scoretext.text = ""+(int)scorevalue;
 		}
@@ -228,7 +228,7 @@ public class GameController : MonoBehaviour {
 		
 		
 		//war calc
-		oldvalueWar = ((float)PlayerPrefs.GetInt("WinCount", 0) / (float)GlobalStack.fights);
+		oldvalueWar = ((float)PlayerPrefs.GetInt("WinCount", 0) / GlobalStack.fights);
 		
 		//input
 		canvasInput = FindObjectOfType<InputRig>().gameObject;

@@ -156,7 +156,7 @@ public class MenuManager : MonoBehaviour
         // stage. For example, stage 2 of 8 gives 2/8*800 = 200 units down. A MaxStageInStory of
         // zero gives a float division by zero here, which yields infinity or NaN rather than an
         // exception.
-        Vector3 vector = Vector3.down*((float) StageInStory/(float) MaxStageInStory)*800;
+        Vector3 vector = Vector3.down*((float) StageInStory/MaxStageInStory)*800;
         content.GetComponent<RectTransform>().localPosition = new Vector3(content.GetComponent<RectTransform>().localPosition.x, vector.y, content.GetComponent<RectTransform>().localPosition.z);
         // Runs every frame and overrides the HP and damage upgrade buttons set in
         // SetNinjaSelectionInterface. Both buttons show only while the stat is below this ninja's
@@ -359,10 +359,7 @@ public class MenuManager : MonoBehaviour
     /// </summary>
     private string NinjaName(bool enemy, int id)
     {
-        string result = string.Empty;
-        
-            result = names[id];
-        return result;
+        return names[id];
     }
 
 
