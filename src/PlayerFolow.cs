@@ -16,7 +16,7 @@ public class PlayerFolow : MonoBehaviour
 				}
 		}
 		public GameObject Player;
-		public string pName; //the prefab인 Zangief같은 이름을 넣는다.
+		public string pName; //the name of the fighter's prefab, such as Zangief.
 		public float floor;
         public MeshRenderer Render;
 
